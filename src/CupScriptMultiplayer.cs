@@ -34,9 +34,9 @@ public class CupScriptMultiplayer : MonoBehaviour {
 		// The cast truncates, so a scoreMultiplier of 2.9 gives 2. ChangeMultiplier can replace
 		// this value later.
 		multiplier = (int)gameController.scoreMultiplier;
-		// GetInt returns 0 when the key is absent, so sound is on unless "Sounds" was saved as
-		// non-zero.
-		sounds = PlayerPrefs.GetInt ("Sounds");
+		// GetInt returns 0 when the key is absent, so sound is on unless "SoundSettings" was saved
+		// as non-zero.
+		sounds = PlayerPrefs.GetInt ("SoundSettings");
 		// Keep the popup's starting colour so each new catch can restore it after a fade.
 		tempcol = pointMesh.color;
 		pointMesh.text = string.Empty;

@@ -487,6 +487,7 @@ public class GameControllerOfflineMultiplayer : MonoBehaviour
 
             gameOverUI.SetActive(true);
             AppLaunchScript.CheckForRateMyApp();
+            StartCoroutine(waitabit());
 
 
             if (scorePlayer1 > scorePlayer2)

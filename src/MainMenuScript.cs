@@ -55,6 +55,8 @@ public class MainMenuScript : MonoBehaviour
     public GameObject everyPlayOn;
     public GameObject everyPlayOff;
 
+    public const string rateURL = "market://details?id=com.syvolia.game100balls";
+
     void Start()
     {
         recordingEnabled                = PlayerPrefs.GetInt("RecordingBool");
@@ -95,6 +97,8 @@ public class MainMenuScript : MonoBehaviour
                 rateMyGame.SetActive(false);
             }
         }
+
+        Everyplay.ReadyForRecording += OnReadyForRecording;
     }
 
     /// <summary>
@@ -418,7 +422,7 @@ public class MainMenuScript : MonoBehaviour
 
     public void OnRateButtonClick()
     {
-        Application.OpenURL("market://details?id=com.syvolia.game100balls");
+        Application.OpenURL(rateURL);
         Fabric.Answers.Answers.LogContentView("Rate", "Buttons", "buttonRate", null);
     }
 
