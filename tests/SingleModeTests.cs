@@ -210,4 +210,55 @@ public class SingleModeTests
         Assert.Contains("Music sound on\n", play.After("tap SoundButtonPause"));
         Assert.Contains("SoundSettings=0", play.Prefs);
     }
+
+    [Fact]
+    public void RecordingFollowsTheToggleThroughTheRunTheVideoAndTheViewer()
+    {
+        Play play = new Play(Start + "tap TakeAThumbnail;" + Play.Times("miss", 100) + ";tap PlayRewardedVideo;" + Play.Times("miss", 40)
+            + ";wait 1;tap OpenEveryplay;tap ChangeRecordStatus;tap OpenEveryplay", "RecordingBool=1");
+        Assert.Contains("Recording started\n", play.Output);
+        Assert.Contains("Recording thumbnail taken\n", play.Output);
+        Assert.Contains("Recording paused\n", play.After("tap PlayRewardedVideo"));
+        Assert.Contains("Recording resumed\n", play.After("tap PlayRewardedVideo"));
+        Assert.Contains("shown everyPlayOn\n", play.Output);
+        Assert.Contains("Recording stopped\n", play.After("wait 1").Split("> tap OpenEveryplay")[0]);
+        Assert.Contains("Last recording replayed\n", play.After("wait 1").Split("> tap OpenEveryplay")[0]);
+        Assert.Contains("Last recording replayed\n", play.Output.Split("> tap OpenEveryplay")[1]);
+        Assert.Contains("shown enableRecordingButton\nhidden disableRecordingButton\n", play.After("tap ChangeRecordStatus"));
+        Assert.Contains("Recording viewer shown\n", play.After("tap OpenEveryplay"));
+        Assert.Contains("RecordingBool=0", play.Prefs);
+    }
+
+    [Fact]
+    public void TheLeaderboardConnectsThenShowsAndGetsTheBestAtGameOverAndAtTheNextStart()
+    {
+        Play play = new Play("tap OpenLeaderboard;" + Start + "catch;catch;" + Play.Times("miss", 100) + ";wait 6;tap OpenLeaderboard;tap Restart 1;wait 0.9");
+        Assert.Contains("Game service connected\n", play.Output);
+        Assert.Contains("Score 2 submitted to Best Score\n", play.After("wait 6"));
+        Assert.Contains("Leaderboard Best Score shown, best 2\n", play.After("tap OpenLeaderboard"));
+        Assert.Contains("Scene 1 opened\nScore 2 submitted to Best Score\n", play.After("wait 0.9"));
+    }
+
+    [Fact]
+    public void SharesCarryTheScreenshotWithTheBestScoreAndTheChallengeTheScore()
+    {
+        Play play = new Play("tap ShareOnTwitter;tap Share;tap ShareOnTwitter;tap ShareOnFacebook;tap ShareOther;tap Invite");
+        Assert.DoesNotContain("picture", play.Output.Split("> tap Share\n")[0]);
+        Assert.Contains("Camera cameraForScreenShoot renders\nscoreTextForSharing: 0\n", play.After("tap Share"));
+        Assert.Matches("Share to Twitter: .* with a 1024x1024 picture\n", play.After("tap ShareOnTwitter"));
+        Assert.Matches("Share to Facebook: .* with a 1024x1024 picture\nAnswers Share: Facebook", play.Output);
+        Assert.Matches("Share to The Challenge: .*score more than 0 points", play.Output);
+        Assert.Matches("Share to Friend Invite: .*\nAnswers Invite: Invite Button", play.Output);
+    }
+
+    [Fact]
+    public void PageLinksTryTheAppThenTheWebPageAndRateOpensTheStore()
+    {
+        Play play = new Play("tap OpenFacebookPage;wait 1;tap OpenTwitter;wait 1;tap OnRateButtonClick");
+        Assert.Contains("Open URL fb://profile/", play.Output);
+        Assert.Contains("Open URL https://www.facebook.com/", play.Output);
+        Assert.Contains("Open URL twitter://user?screen_name=", play.Output);
+        Assert.Contains("Open URL http://www.twitter.com/", play.Output);
+        Assert.Contains("Open URL market://details?id=", play.After("tap OnRateButtonClick"));
+    }
 }
