@@ -46,7 +46,7 @@ public class BattleModeTests
     [Fact]
     public void LevelsStepBy40Then50AndStopAt31()
     {
-        string[] catches = Battle(Start + Play.Times("catch", 5550 + 200)).Output.Split("> catch\n");
+        string[] catches = Battle(Start + Play.Times("catch", 5550 + 400)).Output.Split("> catch\n");
         Assert.DoesNotContain("Level 2", catches[39]);
         Assert.Contains("levelTextPlayer2: Level 2\n", catches[40]);
         Assert.DoesNotContain("Level 3", catches[89]);

@@ -193,6 +193,7 @@ public class SingleModeTests
     public void RestartReloadsEvenFromPauseAndBattleModeOpensThroughTheFader()
     {
         Play play = new Play("tap StartButtonPressed;tap PauseButton;tap Restart 1;wait 1;tap StartButtonPressed;wait 2.5;tap Multipalyer;wait 1");
+        Assert.Contains("Banner hidden\n", play.After("tap Restart 1"));
         Assert.Contains("shown fadeImage\n", play.After("tap Restart 1"));
         Assert.Contains("Scene 1 opened\n", play.After("tap Restart 1"));
         Assert.Equal(2, play.After("tap Restart 1").Split("> tap Multipalyer")[0].Split("+ Cup").Length - 1);
