@@ -160,6 +160,7 @@ public static class Program
         return state;
     }
 
+    /// <summary>Prints what changed since the last report; a new or removed object once, not its children.</summary>
     static void Report()
     {
         Dictionary<object, string> now = State();
@@ -167,16 +168,21 @@ public static class Program
         {
             GameObject o = p.Key as GameObject;
             string was;
-            if (before.TryGetValue(p.Key, out was) ? was != p.Value : o != null && (o.transform.parent == null || before.ContainsKey(o.transform.parent.gameObject)))
+            if (before.TryGetValue(p.Key, out was) ? was != p.Value : o != null && ParentIn(o, before))
             {
                 Console.WriteLine(was == null ? "+ " + o.name : p.Value);
             }
         }
-        foreach (GameObject o in before.Keys.OfType<GameObject>().Where(o => !now.ContainsKey(o) && (o.transform.parent == null || now.ContainsKey(o.transform.parent.gameObject))))
+        foreach (GameObject o in before.Keys.OfType<GameObject>().Where(o => !now.ContainsKey(o) && ParentIn(o, now)))
         {
             Console.WriteLine("- " + o.name);
         }
         before = now;
+    }
+
+    static bool ParentIn(GameObject o, Dictionary<object, string> state)
+    {
+        return o.transform.parent == null || state.ContainsKey(o.transform.parent.gameObject);
     }
 
     static void BuildSingle()

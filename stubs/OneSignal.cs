@@ -1,5 +1,6 @@
 // Stand-in for the OneSignal push SDK: the log levels and the MiniJSON namespace that
-// src/OneSignalPlatform.cs names. Nothing calls that interface.
+// src/OneSignalPlatform.cs names (an empty internal class makes the namespace known to the
+// scripts' build). Nothing calls that interface.
 public class OneSignal
 {
     public enum LOG_LEVEL
