@@ -5,8 +5,9 @@ using System.Linq;
 using System.Text.RegularExpressions;
 
 /// <summary>
-/// Runs the example as a player would: in a fresh folder whose PlayerPrefs.txt holds prefs, with
-/// the commands typed in, one a line. Output is what it printed; Prefs what it saved.
+/// Runs the example as a player would: in a fresh folder whose PlayerPrefs.txt holds prefs
+/// (key=value, space-separated), with the commands (separated by ';') typed in, one a line.
+/// Output is what it printed; Prefs what it saved.
 /// </summary>
 class Play
 {
