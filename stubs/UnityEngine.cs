@@ -47,7 +47,8 @@ namespace UnityEngine
         /// <summary>Takes an object and its children out of the scene, as a prefab to clone.</summary>
         public static GameObject Prefab(GameObject prefab)
         {
-            objects.RemoveAll(o => Tree(prefab).Contains(o));
+            List<GameObject> tree = Tree(prefab);
+            objects.RemoveAll(tree.Contains);
             return prefab;
         }
 
