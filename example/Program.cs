@@ -65,6 +65,10 @@ public static class Program
             case "back":
                 Engine.Press(KeyCode.Escape);
                 break;
+            case "away":
+                Engine.Pause(true);
+                Engine.Pause(false);
+                break;
             case "yes":
             case "no":
                 if (!MobileNativeDialog.Answer(words[0] == "yes" ? MNDialogResult.YES : MNDialogResult.NO))
@@ -73,7 +77,7 @@ public static class Program
                 }
                 break;
             default:
-                Console.WriteLine("Commands: tap NAME [N], catch [2], miss [2], wait S, back, yes, no");
+                Console.WriteLine("Commands: tap NAME [N], catch [2], miss [2], wait S, back, away, yes, no");
                 return;
         }
         Step();

@@ -437,10 +437,11 @@ public class MainMenuScript : MonoBehaviour
 
     /// <summary>
     /// Tries the app link first. If focus is not lost within one second, it opens the web page
-    /// instead. The flag is cleared only when consumed.
+    /// instead. The flag is cleared before the app link, so only a pause after it counts.
     /// </summary>
     IEnumerator OpenFacebook()
     {
+        mIsAppLeft = false;
         Application.OpenURL("fb://profile/100000000000001");
         yield return new WaitForSeconds(1);
         if (mIsAppLeft)
@@ -455,6 +456,7 @@ public class MainMenuScript : MonoBehaviour
 
     IEnumerator OpenTwitterE()
     {
+        mIsAppLeft = false;
         Application.OpenURL("twitter://user?screen_name=cyneviagames");
         yield return new WaitForSeconds(1);
         if (mIsAppLeft)

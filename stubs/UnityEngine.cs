@@ -57,6 +57,15 @@ namespace UnityEngine
             Input.down = key;
         }
 
+        /// <summary>Sends OnApplicationPause(paused) to the scene's running scripts.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour b in Running().Where(Runs))
+            {
+                b.Send("OnApplicationPause", paused);
+            }
+        }
+
         /// <summary>Sends OnTriggerEnter2D(other) to the target's scripts.</summary>
         public static void Trigger(GameObject target, Collider2D other)
         {

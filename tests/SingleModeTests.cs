@@ -255,11 +255,12 @@ public class SingleModeTests
     [Fact]
     public void PageLinksTryTheAppThenTheWebPageAndRateOpensTheStore()
     {
-        Play play = new Play("tap OpenFacebookPage;wait 1;tap OpenTwitter;wait 1;tap OnRateButtonClick");
+        Play play = new Play("away;tap OpenFacebookPage;wait 1;away;tap OpenTwitter;wait 1;tap OpenFacebookPage;away;wait 1;tap OnRateButtonClick");
         Assert.Contains("Open URL fb://profile/", play.Output);
-        Assert.Contains("Open URL https://www.facebook.com/", play.Output);
+        Assert.Contains("Open URL https://www.facebook.com/", play.Output.Split("> tap OpenTwitter")[0]);
         Assert.Contains("Open URL twitter://user?screen_name=", play.Output);
         Assert.Contains("Open URL http://www.twitter.com/", play.Output);
+        Assert.DoesNotContain("Open URL https://www.facebook.com/", play.After("tap OpenFacebookPage"));
         Assert.Contains("Open URL market://details?id=", play.After("tap OnRateButtonClick"));
     }
 }
