@@ -20,6 +20,7 @@ public class CupScriptMultiplayer : MonoBehaviour {
 	GameControllerOfflineMultiplayer gameController;
 	float aplhacolor;
 	bool startfade;
+	int fadeCount;
 	int sounds;
 	bool onlyOnce;
 	Color32 color;
@@ -557,13 +558,17 @@ public class CupScriptMultiplayer : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Holds the popup at full colour for one second, then lets Update fade it.
+	/// Holds the popup at full colour for one second, then lets Update fade it. StopCoroutine is
+	/// handed a new enumerator and stops nothing, so a hold that a later catch restarted leaves
+	/// the fade to that catch's hold.
 	/// </summary>
 	IEnumerator TempPointFade()
 	{
+		int fade = ++fadeCount;
 		startfade = false;
 		yield return new WaitForSeconds(1);
-		startfade = true;
+		if (fade == fadeCount)
+			startfade = true;
 	}
 	/// <summary>
 	/// Uses the same sign rule as Start, so player 2's cup keeps moving opposite to player 1's.

@@ -285,7 +285,7 @@ public class MainMenuScript : MonoBehaviour
     /// <summary>
     /// Waiting for end of frame lets the newly activated share canvas be drawn before rendering.
     /// ReadPixels copies from RenderTexture.active, so that is set to rendTex first. Each call
-    /// creates a new texture.
+    /// creates a new texture and destroys the one before.
     /// </summary>
     IEnumerator screenshoot()
     {
@@ -303,6 +303,10 @@ public class MainMenuScript : MonoBehaviour
         texture2D.ReadPixels(new Rect(0, 0, rendTex.width, rendTex.height), 0, 0);
         texture2D.Apply();
 
+        if (image2share != null)
+        {
+            Destroy(image2share);
+        }
         image2share = texture2D;
 
         cameraForScreenShoot.SetActive(false);
@@ -312,7 +316,7 @@ public class MainMenuScript : MonoBehaviour
 
     public Texture2D getTexture2DFromRenderTexture(RenderTexture rTex)
     {
-        cameraForScreenShoot.GetComponent<Camera>().targetTexture = rendTex;
+        cameraForScreenShoot.GetComponent<Camera>().targetTexture = rTex;
         cameraForScreenShoot.GetComponent<Camera>().Render();
         Texture2D image = new Texture2D(rTex.width, rTex.height);
         RenderTexture.active = rTex;

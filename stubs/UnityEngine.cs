@@ -268,9 +268,17 @@ namespace UnityEngine
             return clone as T;
         }
 
+        /// <summary>Takes a game object out of the scene; any other object is only marked destroyed.</summary>
         public static void Destroy(Object obj)
         {
-            Engine.Destroy((GameObject)obj);
+            if (obj is GameObject)
+            {
+                Engine.Destroy((GameObject)obj);
+            }
+            else
+            {
+                obj.destroyed = true;
+            }
         }
 
         public static T FindObjectOfType<T>() where T : Object
