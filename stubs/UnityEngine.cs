@@ -15,7 +15,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// The engine side that the example drives: the scene's objects, the frame loop, the
-    /// coroutines, the pressed key, trigger messages and scene loading.
+    /// coroutines, the pressed key, the app's pause, trigger messages and scene loading.
     /// </summary>
     public static class Engine
     {
